@@ -570,6 +570,7 @@ namespace CPS_NoneDisplay.Data
         /// </summary>
         private bool old_readInfo1()
         {
+            this.state = STATE.STATE_OLD_READ1;
             byte[] buf1 = new byte[8];
             byte[] buf2 = new byte[8];
             byte[] buf3 = new byte[8];
@@ -695,6 +696,7 @@ namespace CPS_NoneDisplay.Data
         /// </summary>
         private bool new_readInfo1()
         {
+            this.state = STATE.STATE_NEW_READ1;
             byte[] buf1 = new byte[8];
             byte[] buf2 = new byte[8];
             byte[] buf3 = new byte[8];
@@ -807,6 +809,7 @@ namespace CPS_NoneDisplay.Data
         /// </summary>
         private bool old_writeInfo1()
         {
+            this.state = STATE.STATE_OLD_WRITE1;
             while (this.flagTransmitting)
             {
                 if (this.flagRetry)
@@ -944,6 +947,7 @@ namespace CPS_NoneDisplay.Data
         /// </summary>
         private bool new_writeInfo1()
         {
+            this.state = STATE.STATE_NEW_WRITE1;
             while (this.flagTransmitting)
             {
                 if (this.flagRetry)

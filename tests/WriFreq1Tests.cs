@@ -1,0 +1,137 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using CPS_NoneDisplay.Data;
+using Xunit;
+
+namespace CPS_NoneDisplay.Tests
+{
+    /// <summary>
+    /// Transfers through MySerialPort and WriFreq1, joined as the main window joins them, against
+    /// the stand-in radio of stubs/radio.py.
+    /// </summary>
+    public class WriFreq1Tests
+    {
+        /// <summary>
+        /// A stand-in radio on its own pseudo-terminal, with fresh factory memory.
+        /// </summary>
+        private sealed class Radio : IDisposable
+        {
+            public readonly string Link = Path.Combine(Path.GetTempPath(), "ttyRADIO-" + Guid.NewGuid().ToString("N"));
+            private readonly Process process;
+
+            public Radio(string arguments)
+            {
+                string dir = AppDomain.CurrentDomain.BaseDirectory;
+                while (!File.Exists(Path.Combine(dir, "stubs", "radio.py")))
+                {
+                    dir = Path.GetDirectoryName(dir.TrimEnd('/'));
+                }
+                ProcessStartInfo info = new ProcessStartInfo("python3", Path.Combine(dir, "stubs", "radio.py") + " " + this.Link + " " + arguments);
+                info.UseShellExecute = false;
+                info.RedirectStandardOutput = true;
+                this.process = Process.Start(info);
+                this.process.StandardOutput.ReadLine();
+            }
+
+            public RESULT_STATE Transfer(DataRadioInfo data, WRIFREQ_DIR dir, out DataRadioInfo result)
+            {
+                using (MySerialPort sp = new MySerialPort())
+                {
+                    sp.PortName = this.Link;
+                    sp.Open();
+                    WriFreq1 wriFreq = new WriFreq1(sp, data, dir);
+                    RESULT_STATE state = wriFreq.Execute();
+                    result = wriFreq.bufForData;
+                    return state;
+                }
+            }
+
+            public DataRadioInfo Read()
+            {
+                DataRadioInfo result;
+                Assert.Equal(RESULT_STATE.SUCCESS, this.Transfer(new DataRadioInfo(), WRIFREQ_DIR.DIR_READ, out result));
+                return result;
+            }
+
+            public void Dispose()
+            {
+                this.process.Kill();
+                this.process.WaitForExit();
+                File.Delete(this.Link);
+            }
+        }
+
+        private static DataRadioInfo Info(string serial, int band, int jump, string text)
+        {
+            DataRadioInfo data = new DataRadioInfo();
+            data.SerialNumber = serial;
+            data.FrequencyBand = band;
+            data.JmpFreq = jump;
+            data.Embeddedinformation = text;
+            return data;
+        }
+
+        private static void AssertInfo(DataRadioInfo expected, DataRadioInfo actual)
+        {
+            Assert.Equal(expected.SerialNumber, actual.SerialNumber);
+            Assert.Equal(expected.FrequencyBand, actual.FrequencyBand);
+            Assert.Equal(expected.JmpFreq, actual.JmpFreq);
+            Assert.Equal(expected.Embeddedinformation, actual.Embeddedinformation);
+        }
+
+        [Fact]
+        public void ReadReturnsTheRadiosValues()
+        {
+            using (Radio radio = new Radio("YT-MINI"))
+            {
+                DataRadioInfo read = radio.Read();
+                AssertInfo(Info("YT2026000001", 1, 2, "FACTORY TEXT 001"), read);
+                Assert.Equal("V1.0.3", read.SoftwareVersion);
+            }
+        }
+
+        [Fact]
+        public void WriteThenReadReturnsTheWrittenValues()
+        {
+            using (Radio radio = new Radio("YT-MINI"))
+            {
+                DataRadioInfo written = Info("AB1234567890", 3, 1, "Hello, radio 16!");
+                DataRadioInfo result;
+                Assert.Equal(RESULT_STATE.SUCCESS, radio.Transfer(written, WRIFREQ_DIR.DIR_WRITE, out result));
+                AssertInfo(written, radio.Read());
+            }
+        }
+
+        [Fact]
+        public void AnUnknownModelIsRefused()
+        {
+            using (Radio radio = new Radio("ZZ-9000"))
+            {
+                DataRadioInfo result;
+                Assert.Equal(RESULT_STATE.ILLEAGE_MODEL, radio.Transfer(new DataRadioInfo(), WRIFREQ_DIR.DIR_READ, out result));
+            }
+        }
+
+        [Fact]
+        public void AKeyTheRadioRefusesIsAWrongPassword()
+        {
+            using (Radio radio = new Radio("YT-MINI OTHER"))
+            {
+                DataRadioInfo result;
+                Assert.Equal(RESULT_STATE.ILLEAGE_PWD, radio.Transfer(new DataRadioInfo(), WRIFREQ_DIR.DIR_READ, out result));
+            }
+        }
+
+        [Fact]
+        public void ASerialNumberOverTwelveCharactersIsIllegalAndLeavesTheRadioAsItWas()
+        {
+            using (Radio radio = new Radio("YT-MINI"))
+            {
+                DataRadioInfo result;
+                Assert.Equal(RESULT_STATE.ILLEGAL_DATA, radio.Transfer(Info("AB12345678901", 1, 3, "TEXT"), WRIFREQ_DIR.DIR_WRITE, out result));
+                Assert.Equal("YT2026000001", radio.Read().SerialNumber);
+            }
+        }
+    }
+}
