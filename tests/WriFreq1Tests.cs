@@ -104,6 +104,20 @@ namespace CPS_NoneDisplay.Tests
         }
 
         [Fact]
+        public void WriteThenReadOfAW1PmwRadioReturnsTheWrittenValues()
+        {
+            using (Radio radio = new Radio("W1-PMW"))
+            {
+                DataRadioInfo written = Info("W1PMW0000042", 2, 3, "New protocol 16!");
+                DataRadioInfo result;
+                Assert.Equal(RESULT_STATE.SUCCESS, radio.Transfer(written, WRIFREQ_DIR.DIR_WRITE, out result));
+                DataRadioInfo read = radio.Read();
+                AssertInfo(written, read);
+                Assert.Equal("V2.01", read.SoftwareVersion);
+            }
+        }
+
+        [Fact]
         public void AnUnknownModelIsRefused()
         {
             using (Radio radio = new Radio("ZZ-9000"))

@@ -468,8 +468,8 @@ namespace CPS_NoneDisplay.Data
                                 ver[j - 3] = this.bufForReceiveData[j + 8];
                             }
                             this.explainRadioVersion(ver);
-                            // On the new protocol no check-key frame is written here. The frame is
-                            // only filled in, and the radio's reply is awaited in
+                            // As on the old path, a read takes the band from the connect reply and
+                            // the check-key frame is sent; the radio's reply is awaited in
                             // STATE_NEW_HANDSHAKE5.
                             if (this.radioinfo1 != 1)
                             {
@@ -510,6 +510,15 @@ namespace CPS_NoneDisplay.Data
                                         x++;
                                     }
                                 }
+                            }
+                            if (this.opDir == WRIFREQ_DIR.DIR_READ)
+                            {
+                                this.explainFreqBand(this.bufForReceiveData);
+                                sp.Write(this.checkkey_read, 0, this.checkkey_read.Length);
+                            }
+                            else
+                            {
+                                sp.Write(this.checkkey_write, 0, this.checkkey_write.Length);
                             }
                             this.state = STATE.STATE_NEW_HANDSHAKE5;
                             this.timesForRetry = 3;
@@ -691,8 +700,8 @@ namespace CPS_NoneDisplay.Data
         }
 
         /// <summary>
-        /// Same block layout as old_readInfo1, but no read or finish command is written, and
-        /// replies are polled with one extra byte of margin.
+        /// Same block layout and commands as old_readInfo1, but replies are polled with one extra
+        /// byte of margin.
         /// </summary>
         private bool new_readInfo1()
         {
@@ -708,6 +717,7 @@ namespace CPS_NoneDisplay.Data
                     switch (this.state)
                     {
                         case STATE.STATE_NEW_READ1:
+                            this.sp.Write(this.read_cmd2, 0, this.read_cmd2.Length);
                             this.state = STATE.STATE_NEW_READ2;
                             this.timesForRetry = 5;
                             this.flagRetry = false;
@@ -776,6 +786,7 @@ namespace CPS_NoneDisplay.Data
                             }
                             break;
                         case STATE.STATE_NEW_READ3:
+                            this.sp.Write(this.read_finish_cmd, 0, this.read_finish_cmd.Length);
                             this.state = STATE.STATE_NEW_READ4;
                             this.timesForRetry = 5;
                             this.flagRetry = false;
@@ -942,8 +953,8 @@ namespace CPS_NoneDisplay.Data
         }
 
         /// <summary>
-        /// Fills the same frames as old_writeInfo1 and waits for the radio's acknowledgements, with
-        /// one extra byte of margin. dat2 and the finish command are not sent here.
+        /// Sends the same frames as old_writeInfo1 and waits for the radio's acknowledgements, with
+        /// one extra byte of margin.
         /// </summary>
         private bool new_writeInfo1()
         {
@@ -1008,6 +1019,7 @@ namespace CPS_NoneDisplay.Data
                         }
                         this.dat2[4] = (byte)(this.eepAddr1 >> 8);
                         this.dat2[5] = (byte)this.eepAddr1;
+                        this.sp.Write(this.dat2, 0, this.dat2.Length);
                         this.state = STATE.STATE_NEW_WRITE2;
                         this.timesForRetry = 5;
                         this.flagRetry = false;
@@ -1041,6 +1053,7 @@ namespace CPS_NoneDisplay.Data
                         break;
 
                     case STATE.STATE_NEW_WRITE3:
+                        this.sp.Write(this.write_finish_cmd, 0, this.write_finish_cmd.Length);
                         this.state = STATE.STATE_NEW_WRITE4;
                         this.timesForRetry = 5;
                         this.flagRetry = false;
