@@ -1367,10 +1367,10 @@ namespace CPS_NoneDisplay.Data
                         this.CloseComPort();
                         // pIdx walks GetPortNames in order. Once every name has been tried, the
                         // handshake gives up and handShake returns FAIL.
-                        if (pIdx < ports.Length)
+                        while (this.flagRetry && (pIdx < ports.Length))
                         {
-                            // If the next port fails to open, the state, counter and flag are left
-                            // as they are, and pIdx has still advanced past that name.
+                            // A name that fails to open is passed over, and the scan goes on
+                            // through the rest.
                             if (ConfigComPort(ports[pIdx++]))
                             {
                                 timesForRetry = 5;
@@ -1378,7 +1378,7 @@ namespace CPS_NoneDisplay.Data
                                 this.state = STATE.STATE_HANDSHAKE1;
                             }
                         }
-                        else
+                        if (this.flagRetry)
                         {
                             this.flagTransmitting = false;
                         }
