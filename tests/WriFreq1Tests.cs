@@ -104,6 +104,18 @@ namespace CPS_NoneDisplay.Tests
         }
 
         [Fact]
+        public void AShortSerialNumberAndTextReadBackEqual()
+        {
+            using (Radio radio = new Radio("YT-MINI"))
+            {
+                DataRadioInfo written = Info("SN01", 1, 0, "HI");
+                DataRadioInfo result;
+                Assert.Equal(RESULT_STATE.SUCCESS, radio.Transfer(written, WRIFREQ_DIR.DIR_WRITE, out result));
+                AssertInfo(written, radio.Read());
+            }
+        }
+
+        [Fact]
         public void WriteThenReadOfAW1PmwRadioReturnsTheWrittenValues()
         {
             using (Radio radio = new Radio("W1-PMW"))

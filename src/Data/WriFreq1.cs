@@ -1080,9 +1080,8 @@ namespace CPS_NoneDisplay.Data
         }
 
         /// <summary>
-        /// Keeps each 8-byte half only up to its first byte outside printable ASCII 0x20 to 0x7e.
-        /// The second half is always copied from index 8 on, regardless of where the first half
-        /// stopped.
+        /// Keeps the text up to its first byte outside printable ASCII 0x20 to 0x7e. The second half
+        /// is read only when the first half holds 8 printable bytes.
         /// </summary>
         private void explainInsertData(byte[] data1, byte[] data2)
         {
@@ -1101,8 +1100,7 @@ namespace CPS_NoneDisplay.Data
                 data[i] = data1[i];
                 i++;
             }
-            i = 8;
-            while (i < 0x10)
+            while ((i >= 8) && (i < 0x10))
             {
                 if ((data2[i - 8] < 0x20) || (data2[i - 8] > 0x7e))
                 {
@@ -1168,7 +1166,7 @@ namespace CPS_NoneDisplay.Data
 
         /// <summary>
         /// Builds a serial number of up to 12 printable characters: 8 from the first block and 4
-        /// from the second.
+        /// from the second, which is read only when the first holds 8.
         /// </summary>
         private void explainRadioInfo(byte[] data1, byte[] data2)
         {
@@ -1186,8 +1184,7 @@ namespace CPS_NoneDisplay.Data
                 data[i] = data1[i];
                 i++;
             }
-            i = 8;
-            while (i < 12)
+            while ((i >= 8) && (i < 12))
             {
                 if ((data2[i - 8] < 0x20) || (data2[i - 8] > 0x7e))
                 {
