@@ -5,5 +5,6 @@ cd "$(dirname "$0")"
 mkdir -p build
 gcc -shared -fPIC -O2 -o build/ptyshim.so stubs/ptyshim.c -ldl
 dotnet build tests/CPS_NoneDisplay.Tests.csproj -c Release -nologo -v q
-runner=$(find ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48 -name xunit.console.exe)
-LD_PRELOAD="$PWD/build/ptyshim.so" mono "$runner" tests/bin/Release/net48/CPS_NoneDisplay.Tests.dll -noshadow -parallel none
+runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+# A transfer that waits on a silent port would hang; the whole run gets five minutes.
+LD_PRELOAD="$PWD/build/ptyshim.so" timeout 300 mono "$runner" tests/bin/Release/net48/CPS_NoneDisplay.Tests.dll -noshadow -parallel none
