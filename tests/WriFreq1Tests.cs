@@ -91,61 +91,49 @@ namespace CPS_NoneDisplay.Tests
             }
         }
 
+        /// <summary>
+        /// Writes the values to a fresh stand-in of the model, reads them back and returns what
+        /// was read.
+        /// </summary>
+        private static DataRadioInfo WriteThenRead(string model, DataRadioInfo written)
+        {
+            using (Radio radio = new Radio(model))
+            {
+                DataRadioInfo result;
+                Assert.Equal(RESULT_STATE.SUCCESS, radio.Transfer(written, WRIFREQ_DIR.DIR_WRITE, out result));
+                DataRadioInfo read = radio.Read();
+                AssertInfo(written, read);
+                return read;
+            }
+        }
+
         [Fact]
         public void WriteThenReadReturnsTheWrittenValues()
         {
-            using (Radio radio = new Radio("YT-MINI"))
-            {
-                DataRadioInfo written = Info("AB1234567890", 3, 1, "Hello, radio 16!");
-                DataRadioInfo result;
-                Assert.Equal(RESULT_STATE.SUCCESS, radio.Transfer(written, WRIFREQ_DIR.DIR_WRITE, out result));
-                AssertInfo(written, radio.Read());
-            }
+            WriteThenRead("YT-MINI", Info("AB1234567890", 3, 1, "Hello, radio 16!"));
         }
 
         [Fact]
         public void AShortSerialNumberAndTextReadBackEqual()
         {
-            using (Radio radio = new Radio("YT-MINI"))
-            {
-                DataRadioInfo written = Info("SN01", 1, 0, "HI");
-                DataRadioInfo result;
-                Assert.Equal(RESULT_STATE.SUCCESS, radio.Transfer(written, WRIFREQ_DIR.DIR_WRITE, out result));
-                AssertInfo(written, radio.Read());
-            }
+            WriteThenRead("YT-MINI", Info("SN01", 1, 0, "HI"));
         }
 
         [Fact]
         public void WriteThenReadOfAW1PmwRadioReturnsTheWrittenValues()
         {
-            using (Radio radio = new Radio("W1-PMW"))
-            {
-                DataRadioInfo written = Info("W1PMW0000042", 2, 3, "New protocol 16!");
-                DataRadioInfo result;
-                Assert.Equal(RESULT_STATE.SUCCESS, radio.Transfer(written, WRIFREQ_DIR.DIR_WRITE, out result));
-                DataRadioInfo read = radio.Read();
-                AssertInfo(written, read);
-                Assert.Equal("V2.01", read.SoftwareVersion);
-            }
+            Assert.Equal("V2.01", WriteThenRead("W1-PMW", Info("W1PMW0000042", 2, 3, "New protocol 16!")).SoftwareVersion);
         }
 
-        [Fact]
-        public void AnUnknownModelIsRefused()
+        [Theory]
+        [InlineData("ZZ-9000", RESULT_STATE.ILLEAGE_MODEL)]
+        [InlineData("YT-MINI OTHER", RESULT_STATE.ILLEAGE_PWD)]
+        public void ARefusedHandshakeEndsTheRead(string radioArguments, RESULT_STATE expected)
         {
-            using (Radio radio = new Radio("ZZ-9000"))
+            using (Radio radio = new Radio(radioArguments))
             {
                 DataRadioInfo result;
-                Assert.Equal(RESULT_STATE.ILLEAGE_MODEL, radio.Transfer(new DataRadioInfo(), WRIFREQ_DIR.DIR_READ, out result));
-            }
-        }
-
-        [Fact]
-        public void AKeyTheRadioRefusesIsAWrongPassword()
-        {
-            using (Radio radio = new Radio("YT-MINI OTHER"))
-            {
-                DataRadioInfo result;
-                Assert.Equal(RESULT_STATE.ILLEAGE_PWD, radio.Transfer(new DataRadioInfo(), WRIFREQ_DIR.DIR_READ, out result));
+                Assert.Equal(expected, radio.Transfer(new DataRadioInfo(), WRIFREQ_DIR.DIR_READ, out result));
             }
         }
 
