@@ -1,12 +1,14 @@
 #!/usr/bin/env python3
 """Stand-in for the radio, which no one here has: a radio on a pseudo-terminal.
 
-    python3 stubs/radio.py LINK [MODEL [KEY]]
+    python3 stubs/radio.py LINK [MODEL [KEY]] [echo] [silent]
 
 links the pty's slave at LINK, prints one line when ready and answers the programming frames of a
 MODEL radio (YT-MINI when left out; W1-PMW speaks the new protocol; any other name is sent as it
 is, on the YT-MINI layout). It keeps the 0x3E0-0x3FF memory, starting from the factory values
-below, and NAKs a check-key frame whose key isn't KEY ("XY@16" when left out).
+below, and NAKs a check-key frame whose key isn't KEY ("XY@16" when left out). With echo it stands
+behind a cable that hands back each byte the program sends, ahead of the reply; with silent it
+answers the connect frame and then nothing more.
 Every frame is 24 LEN 01 CMD ..., LEN counting the bytes after it; W1-PMW block replies and acks
 end in one more byte, the XOR of the bytes after 24.
 """
@@ -29,6 +31,11 @@ NAK = 0x15
 
 
 def main():
+    echo = "echo" in sys.argv
+    silent = "silent" in sys.argv
+    for option in ("echo", "silent"):
+        if option in sys.argv:
+            sys.argv.remove(option)
     link = sys.argv[1]
     model = sys.argv[2] if len(sys.argv) > 2 else "YT-MINI"
     key = (sys.argv[3] if len(sys.argv) > 3 else "XY@16").encode().ljust(6, b"\0")
@@ -57,7 +64,10 @@ def main():
 
     buf = b""
     while True:
-        buf += os.read(master, 256)
+        data = os.read(master, 256)
+        if echo:
+            os.write(master, data)
+        buf += data
         while True:
             start = buf.find(b"\x24")
             if start < 0:
@@ -75,6 +85,8 @@ def main():
                     send(b"W1-PMW\0" + bytes([memory[12]]) + W1_VERSION, False)
                 else:
                     send(model.encode()[:7].ljust(7, b" ") + bytes([memory[12]]) + YT_VERSION, False)
+            elif silent:
+                continue
             elif len(frame) == 10:
                 ack(frame[4:10] == key, cmd)
             elif frame[4:7] == b"END":

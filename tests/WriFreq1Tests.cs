@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using CPS_NoneDisplay.Data;
 using Xunit;
 
@@ -42,6 +43,8 @@ namespace CPS_NoneDisplay.Tests
                     sp.Open();
                     WriFreq1 wriFreq = new WriFreq1(sp, data, dir);
                     RESULT_STATE state = wriFreq.Execute();
+                    // The transfer's 200 ms timer ends with it.
+                    Assert.False(((System.Timers.Timer)typeof(WriFreq1).GetField("timer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wriFreq)).Enabled);
                     result = wriFreq.bufForData;
                     return state;
                 }
@@ -80,14 +83,20 @@ namespace CPS_NoneDisplay.Tests
             Assert.Equal(expected.Embeddedinformation, actual.Embeddedinformation);
         }
 
-        [Fact]
-        public void ReadReturnsTheRadiosValues()
+        /// <summary>
+        /// Also over a cable that hands back each sent frame ahead of the reply.
+        /// </summary>
+        [Theory]
+        [InlineData("YT-MINI", "V1.0.3")]
+        [InlineData("YT-MINI XY@16 echo", "V1.0.3")]
+        [InlineData("W1-PMW XY@16 echo", "V2.01")]
+        public void ReadReturnsTheRadiosValues(string radioArguments, string version)
         {
-            using (Radio radio = new Radio("YT-MINI"))
+            using (Radio radio = new Radio(radioArguments))
             {
                 DataRadioInfo read = radio.Read();
                 AssertInfo(Info("YT2026000001", 1, 2, "FACTORY TEXT 001"), read);
-                Assert.Equal("V1.0.3", read.SoftwareVersion);
+                Assert.Equal(version, read.SoftwareVersion);
             }
         }
 
@@ -128,6 +137,7 @@ namespace CPS_NoneDisplay.Tests
         [Theory]
         [InlineData("ZZ-9000", RESULT_STATE.ILLEAGE_MODEL)]
         [InlineData("YT-MINI OTHER", RESULT_STATE.ILLEAGE_PWD)]
+        [InlineData("W1-PMW XY@16 silent", RESULT_STATE.FAIL)]
         public void ARefusedHandshakeEndsTheRead(string radioArguments, RESULT_STATE expected)
         {
             using (Radio radio = new Radio(radioArguments))

@@ -163,6 +163,10 @@ namespace CPS_NoneDisplay.Data
             {
                 return RESULT_STATE.ILLEGAL_DATA;
             }
+            finally
+            {
+                this.timer.Dispose();
+            }
         }
 
 
@@ -351,11 +355,11 @@ namespace CPS_NoneDisplay.Data
                             asci = new ASCIIEncoding();
                             byte[] ver = new byte[6];
                             bool flag2 = false;
-                            // With handshake_cmd_len 0, this copies reply bytes 11 to 16 into
+                            // This copies reply bytes 11 to 16, past any echoed connect frame, into
                             // ver[0..5].
-                            for (j = this.handshake_cmd_len + 3; j < 9; j++)
+                            for (j = this.handshake_cmd_len + 3; j < (this.handshake_cmd_len + 9); j++)
                             {
-                                ver[j - 3] = this.bufForReceiveData[j + 8];
+                                ver[j - (this.handshake_cmd_len + 3)] = this.bufForReceiveData[j + 8];
                             }
                             this.explainRadioVersion(ver);
                             // Execute always sets radioinfo1 to 1, so the stock check-key frames
@@ -462,10 +466,10 @@ namespace CPS_NoneDisplay.Data
                             byte[] ver = new byte[6];
                             flag = false;
                             // Unlike the old path, this copies only 5 version bytes (reply bytes
-                            // 11 to 15) when handshake_cmd_len is 0. ver[5] is left at zero.
-                            for (j = this.handshake_cmd_len + 3; j < 8; j++)
+                            // 11 to 15, past any echo). ver[5] is left at zero.
+                            for (j = this.handshake_cmd_len + 3; j < (this.handshake_cmd_len + 8); j++)
                             {
-                                ver[j - 3] = this.bufForReceiveData[j + 8];
+                                ver[j - (this.handshake_cmd_len + 3)] = this.bufForReceiveData[j + 8];
                             }
                             this.explainRadioVersion(ver);
                             // As on the old path, a read takes the band from the connect reply and
@@ -527,12 +531,12 @@ namespace CPS_NoneDisplay.Data
                         }
                     case STATE.STATE_NEW_HANDSHAKE5:
                         {
-                            // Bytes are consumed one at a time until the 0x24 start byte is seen.
-                            // The acknowledgement offset below is then counted from the byte after
-                            // it.
+                            // Bytes are consumed one at a time, as they arrive, until the 0x24
+                            // start byte is seen. The acknowledgement offset below is then counted
+                            // from the byte after it.
                             if (numCount == 0)
                             {
-                                if (sp.ReadByte() == 0x24)
+                                if ((sp.BytesToRead > 0) && (sp.ReadByte() == 0x24))
                                 {
                                     numCount = 1;
 
@@ -629,9 +633,9 @@ namespace CPS_NoneDisplay.Data
                                         }
                                         // The serial number is assembled from 8 bytes at 0x3e0
                                         // plus 4 bytes at 0x3e8. The jump setting is taken from
-                                        // reply byte 12.
+                                        // reply byte 12, past any echoed command.
                                         this.explainRadioInfo(buf1, buf2);
-                                        this.bufForData.JmpFreq = this.bufForReceiveData[12];
+                                        this.bufForData.JmpFreq = this.bufForReceiveData[12 + this.read_cmd_total_len];
                                     }
                                     if (this.eepAddr1 == 0x3f0)
                                     {
@@ -748,7 +752,7 @@ namespace CPS_NoneDisplay.Data
                                             num++;
                                         }
                                         this.explainRadioInfo(buf1, buf2);
-                                        this.bufForData.JmpFreq = this.bufForReceiveData[12];
+                                        this.bufForData.JmpFreq = this.bufForReceiveData[12 + this.read_cmd_total_len];
                                     }
                                     if (this.eepAddr1 == 0x3f0)
                                     {
@@ -1146,13 +1150,14 @@ namespace CPS_NoneDisplay.Data
         }
 
         /// <summary>
-        /// Band values outside 0 to 3 leave the previous FrequencyBand unchanged.
+        /// The band is connect reply byte 10, past any echoed connect frame. Band values outside 0
+        /// to 3 leave the previous FrequencyBand unchanged.
         /// </summary>
         private void explainFreqBand(byte[] data)
         {
-            if ((data[10] >= 0) && (data[10] < 4))
+            if ((data[10 + this.handshake_cmd_len] >= 0) && (data[10 + this.handshake_cmd_len] < 4))
             {
-                this.bufForData.FrequencyBand = data[10];
+                this.bufForData.FrequencyBand = data[10 + this.handshake_cmd_len];
             }
         }
 
@@ -1317,20 +1322,19 @@ namespace CPS_NoneDisplay.Data
         }
 
         /// <summary>
-        /// Compares the band byte at index 10 of the handshake reply with the band requested for
-        /// writing.
+        /// Compares the band byte at index 10 of the handshake reply, past any echoed connect
+        /// frame, with the band requested for writing.
         /// </summary>
         private void setRadioInfo2(byte[] buffer, DataRadioInfo data)
         {
-            if (buffer[10] != ((byte)data.FrequencyBand))
+            if (buffer[10 + this.handshake_cmd_len] != ((byte)data.FrequencyBand))
             {
                 this.FreqBand = 1;
             }
         }
 
         /// <summary>
-        /// The timer starts when the object is constructed and keeps ticking for the object's
-        /// lifetime.
+        /// The timer starts when the object is constructed and ticks until Execute ends.
         /// </summary>
         private void TimerInit()
         {
