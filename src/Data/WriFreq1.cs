@@ -188,12 +188,10 @@ namespace CPS_NoneDisplay.Data
                 // until Timer_Elapsed clears the flag.
                 if (this.flagRetry)
                     continue;
-                string sI;
                 int i;
                 ASCIIEncoding asci;
                 int m, j, k;
                 int x;
-                bool flag;
 
                 switch (this.state)
                 {
@@ -226,10 +224,6 @@ namespace CPS_NoneDisplay.Data
                                 this.single_comport = true;
                                 this.state = STATE.STATE_HANDSHAKE3;
                             }
-                            else
-                            {
-                                sI = ToHexString(this.bufForReceiveData);
-                            }
                         }
                         else if (sp.BytesToRead < 16)
                         { }
@@ -250,16 +244,11 @@ namespace CPS_NoneDisplay.Data
                                 this.single_comport = false;
                                 this.state = STATE.STATE_HANDSHAKE3;
                             }
-                            else
-                            {
-                                sI = ToHexString(this.bufForReceiveData);
-                            }
                         }
                         break;
                     case STATE.STATE_HANDSHAKE3:
                         {
                         i = 0;
-                         asci = new ASCIIEncoding();
                         String YTS9PD = "YT-MINI";
                         String YTS9PDPLUS = "W1-PMW";
                         // Model is saved here and written back below, so the model detection does
@@ -354,7 +343,6 @@ namespace CPS_NoneDisplay.Data
                         {
                             asci = new ASCIIEncoding();
                             byte[] ver = new byte[6];
-                            bool flag2 = false;
                             // This copies reply bytes 11 to 16, past any echoed connect frame, into
                             // ver[0..5].
                             for (j = this.handshake_cmd_len + 3; j < (this.handshake_cmd_len + 9); j++)
@@ -454,7 +442,6 @@ namespace CPS_NoneDisplay.Data
                                     this.flagRetry = false;
                                     return RESULT_STATE.SUCCESS;
                                 }
-                                string str3 = ToHexString(this.bufForReceiveData);
                                 this.flagTransmitting = false;
                                 return RESULT_STATE.ILLEAGE_PWD;
                             }
@@ -464,7 +451,6 @@ namespace CPS_NoneDisplay.Data
                         {
                             asci = new ASCIIEncoding();
                             byte[] ver = new byte[6];
-                            flag = false;
                             // Unlike the old path, this copies only 5 version bytes (reply bytes
                             // 11 to 15, past any echo). ver[5] is left at zero.
                             for (j = this.handshake_cmd_len + 3; j < (this.handshake_cmd_len + 8); j++)
@@ -586,8 +572,6 @@ namespace CPS_NoneDisplay.Data
             this.state = STATE.STATE_OLD_READ1;
             byte[] buf1 = new byte[8];
             byte[] buf2 = new byte[8];
-            byte[] buf3 = new byte[8];
-            byte[] buf4 = new byte[8];
             while (this.flagTransmitting)
             {
                 if (!this.flagRetry)
@@ -712,8 +696,6 @@ namespace CPS_NoneDisplay.Data
             this.state = STATE.STATE_NEW_READ1;
             byte[] buf1 = new byte[8];
             byte[] buf2 = new byte[8];
-            byte[] buf3 = new byte[8];
-            byte[] buf4 = new byte[8];
             while (this.flagTransmitting)
             {
                 if (!this.flagRetry)
@@ -1098,7 +1080,6 @@ namespace CPS_NoneDisplay.Data
             {
                 if ((data1[i] < 0x20) || (data1[i] > 0x7e))
                 {
-                    data[i] = 0;
                     break;
                 }
                 data[i] = data1[i];
@@ -1110,7 +1091,6 @@ namespace CPS_NoneDisplay.Data
                 {
                     break;
                 }
-                data[i] = 0;
                 data[i] = data2[i - 8];
                 i++;
             }
@@ -1136,7 +1116,6 @@ namespace CPS_NoneDisplay.Data
             {
                 if ((data[i] < 0x20) || (data[i] > 0x7e))
                 {
-                    data1[i] = 0;
                     break;
                 }
                 data1[i] = data[i];
@@ -1195,7 +1174,6 @@ namespace CPS_NoneDisplay.Data
                 {
                     break;
                 }
-                data[i] = 0;
                 data[i] = data2[i - 8];
                 i++;
             }
@@ -1288,11 +1266,9 @@ namespace CPS_NoneDisplay.Data
         /// </summary>
         private byte[] setInsertData(DataRadioInfo data)
         {
-            byte[] buffer;
             byte[] buffer2;
             int i;
-            byte[] buffer1 = new byte[0x10];
-            buffer = buffer1;
+            byte[] buffer = new byte[0x10];
             ASCIIEncoding asci = new ASCIIEncoding();
             buffer2 = asci.GetBytes(data.Embeddedinformation);
             for (i = 0; i < buffer2.Length; i++)
@@ -1307,11 +1283,9 @@ namespace CPS_NoneDisplay.Data
         /// </summary>
         private byte[] setRadioInfo1(DataRadioInfo data)
         {
-            byte[] buffer;
             byte[] buffer2;
             int i;
-            byte[] buffer1 = new byte[12];
-            buffer = buffer1;
+            byte[] buffer = new byte[12];
             ASCIIEncoding asci = new ASCIIEncoding();
             buffer2 = asci.GetBytes(data.SerialNumber);
             for (i = 0; i < buffer2.Length; i++)
