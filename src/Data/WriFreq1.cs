@@ -225,9 +225,7 @@ namespace CPS_NoneDisplay.Data
                                 this.state = STATE.STATE_HANDSHAKE3;
                             }
                         }
-                        else if (sp.BytesToRead < 16)
-                        { }
-                        else
+                        else if (sp.BytesToRead >= 16)
                         {
                             sp.Read(bufForReceiveData, 0, sp.BytesToRead);
                             // With 16 to 27 bytes there is no echo, so the reply begins at index 0
@@ -579,9 +577,7 @@ namespace CPS_NoneDisplay.Data
                     switch (this.state)
                     {
                         case STATE.STATE_OLD_READ1:
-                            // read_cmd2 and read_cmd are both 7 bytes, so the whole
-                            // address-patched frame is sent.
-                            this.sp.Write(this.read_cmd2, 0, this.read_cmd.Length);
+                            this.sp.Write(this.read_cmd2, 0, this.read_cmd2.Length);
                             this.state = STATE.STATE_OLD_READ2;
                             this.timesForRetry = 5;
                             this.flagRetry = false;
@@ -1230,11 +1226,11 @@ namespace CPS_NoneDisplay.Data
                 int num5 = ((num2 << 8) | (result << 4)) | num4;
                 if ('N' == strDat[4])
                 {
-                    num[1] = (byte)((((byte)(num5 >> 8)) | 0x80));
+                    num[1] = (byte)((num5 >> 8) | 0x80);
                     num[0] = (byte)num5;
                     return num;
                 }
-                num[1] = (byte)((((byte)(num5 >> 8)) | 0xc0));
+                num[1] = (byte)((num5 >> 8) | 0xc0);
                 num[0] = (byte)num5;
                 return num;
             }
@@ -1314,7 +1310,7 @@ namespace CPS_NoneDisplay.Data
         {
             this.timer = new System.Timers.Timer();
             this.timer.Interval = 200.0;
-            this.timer.Elapsed += new ElapsedEventHandler(this.Timer_Elapsed);
+            this.timer.Elapsed += this.Timer_Elapsed;
             this.timer.AutoReset = true;
             this.timer.Enabled = true;
         }
@@ -1333,7 +1329,7 @@ namespace CPS_NoneDisplay.Data
                 this.flagRetry = true;
                 // The decrement happens on every tick that finds flagRetry clear. With 5 retries
                 // and a 200 ms interval, a stage gets about one second before this branch fires.
-                if ((this.timesForRetry = this.timesForRetry - 1) == 0)
+                if (--this.timesForRetry == 0)
                 {
                     // Only the first handshake reply wait scans ports. A timeout in any later
                     // stage ends the whole transfer instead.
@@ -1390,13 +1386,13 @@ namespace CPS_NoneDisplay.Data
         }
 
         /// <summary>
-        /// 0x2580 is 9600 baud, 8N1, with DTR and RTS raised. An open failure returns false so the
+        /// 9600 baud, 8N1, with DTR and RTS raised. An open failure returns false so the
         /// scan can move past that port.
         /// </summary>
         private bool ConfigComPort(string pName)
         {
             this.sp.PortName = pName;
-            this.sp.BaudRate = 0x2580;
+            this.sp.BaudRate = 9600;
             this.sp.DataBits = 8;
             this.sp.Parity = Parity.None;
             this.sp.StopBits = StopBits.One;
