@@ -85,12 +85,12 @@ namespace CPS_NoneDisplay.Data
         /// </summary>
         private byte xorChecksum(byte[] buf, int offset, int len)
         {
-            byte num = buf[offset];
+            byte checksum = buf[offset];
             for (int i = offset + 1; i < (len + 1); i++)
             {
-                num = (byte)(num ^ buf[i]);
+                checksum = (byte)(checksum ^ buf[i]);
             }
-            return num;
+            return checksum;
         }
 
         /// <summary>
@@ -117,13 +117,13 @@ namespace CPS_NoneDisplay.Data
         /// </summary>
         public RESULT_STATE Execute()
         {
-            RESULT_STATE state = RESULT_STATE.SUCCESS;
+            RESULT_STATE result = RESULT_STATE.SUCCESS;
             this.radioinfo1 = 1;
             this.flagTransmitting = true;
             try
             {
-                state = this.handShake();
-                if (state == RESULT_STATE.SUCCESS)
+                result = this.handShake();
+                if (result == RESULT_STATE.SUCCESS)
                 {
                     if (this.opDir == WRIFREQ_DIR.DIR_READ)
                     {
@@ -157,7 +157,7 @@ namespace CPS_NoneDisplay.Data
                     }
                     return RESULT_STATE.FAIL;
                 }
-                return state;
+                return result;
             }
             catch
             {
@@ -180,8 +180,8 @@ namespace CPS_NoneDisplay.Data
         {
             this.timesForRetry = 5;
             pIdx = 0;
-            int num = 0;
-            int numCount = 0;
+            int checkkeyCmdLen = 0;
+            int startByteCount = 0;
             while (this.flagTransmitting)
             {
                 // While the timer has flagged a retry, the loop spins without touching the port
@@ -422,19 +422,19 @@ namespace CPS_NoneDisplay.Data
                         {
                             if (this.opDir == WRIFREQ_DIR.DIR_READ)
                             {
-                                num = this.read_checkkey_cmd_len;
+                                checkkeyCmdLen = this.read_checkkey_cmd_len;
                             }
                             else
                             {
-                                num = this.write_checkkey_cmd_len;
+                                checkkeyCmdLen = this.write_checkkey_cmd_len;
                             }
                             // Replies are checked at offset 3 past any echoed command. Byte 6
                             // there is taken as the acknowledgement, and anything else is reported
                             // as a wrong password.
-                            if (sp.BytesToRead >= (4 + num))
+                            if (sp.BytesToRead >= (4 + checkkeyCmdLen))
                             {
                                 sp.Read(bufForReceiveData, 0, sp.BytesToRead);
-                                if (this.bufForReceiveData[3 + num] == 6)
+                                if (this.bufForReceiveData[3 + checkkeyCmdLen] == 6)
                                 {
                                     this.timesForRetry = 5;
                                     this.flagRetry = false;
@@ -518,11 +518,11 @@ namespace CPS_NoneDisplay.Data
                             // Bytes are consumed one at a time, as they arrive, until the 0x24
                             // start byte is seen. The acknowledgement offset below is then counted
                             // from the byte after it.
-                            if (numCount == 0)
+                            if (startByteCount == 0)
                             {
                                 if ((sp.BytesToRead > 0) && (sp.ReadByte() == 0x24))
                                 {
-                                    numCount = 1;
+                                    startByteCount = 1;
 
                                 }
                                 else
@@ -532,19 +532,19 @@ namespace CPS_NoneDisplay.Data
                             }
                             else
                             {
-                                num = 0;
+                                checkkeyCmdLen = 0;
                                 if (this.opDir == WRIFREQ_DIR.DIR_READ)
                                 {
-                                    num = this.read_checkkey_cmd_len;
+                                    checkkeyCmdLen = this.read_checkkey_cmd_len;
                                 }
                                 else
                                 {
-                                    num = this.write_checkkey_cmd_len;
+                                    checkkeyCmdLen = this.write_checkkey_cmd_len;
                                 }
-                                if (sp.BytesToRead >= (4 + num))
+                                if (sp.BytesToRead >= (4 + checkkeyCmdLen))
                                 {
                                     sp.Read(bufForReceiveData, 0, sp.BytesToRead);
-                                    if (this.bufForReceiveData[3 + num] == 6)
+                                    if (this.bufForReceiveData[3 + checkkeyCmdLen] == 6)
                                     {
                                         this.timesForRetry = 3;
                                         this.flagRetry = false;
@@ -1188,16 +1188,16 @@ namespace CPS_NoneDisplay.Data
         private byte[] caculateFreqForTx(string freq)
         {
             byte[] bytes = new byte[4];
-            uint num = 0;
+            uint hz = 0;
             try
             {
-                double num2 = double.Parse(freq);
+                double mhz = double.Parse(freq);
                 // Values above about 4294.967 MHz overflow the uint.
-                num = (uint)(num2 * 1000000.0);
-                bytes[3] = (byte)(num >> 0x18);
-                bytes[2] = (byte)(num >> 0x10);
-                bytes[1] = (byte)(num >> 8);
-                bytes[0] = (byte)num;
+                hz = (uint)(mhz * 1000000.0);
+                bytes[3] = (byte)(hz >> 0x18);
+                bytes[2] = (byte)(hz >> 0x10);
+                bytes[1] = (byte)(hz >> 8);
+                bytes[0] = (byte)hz;
             }
             catch
             {
@@ -1215,24 +1215,22 @@ namespace CPS_NoneDisplay.Data
         /// </summary>
         private byte[] caculateSubAudio(string strDat)
         {
-            byte[] num = new byte[2];
-            int num2;
-            int result;
+            byte[] code = new byte[2];
             if ((('D' == strDat[0]) && (strDat.Length == 5)))
             {
-                num2 = int.Parse(strDat[1].ToString());
-                result = int.Parse(strDat[2].ToString());
-                int num4 = int.Parse(strDat[3].ToString());
-                int num5 = ((num2 << 8) | (result << 4)) | num4;
+                int hundreds = int.Parse(strDat[1].ToString());
+                int tens = int.Parse(strDat[2].ToString());
+                int ones = int.Parse(strDat[3].ToString());
+                int digits = ((hundreds << 8) | (tens << 4)) | ones;
                 if ('N' == strDat[4])
                 {
-                    num[1] = (byte)((num5 >> 8) | 0x80);
-                    num[0] = (byte)num5;
-                    return num;
+                    code[1] = (byte)((digits >> 8) | 0x80);
+                    code[0] = (byte)digits;
+                    return code;
                 }
-                num[1] = (byte)((num5 >> 8) | 0xc0);
-                num[0] = (byte)num5;
-                return num;
+                code[1] = (byte)((digits >> 8) | 0xc0);
+                code[0] = (byte)digits;
+                return code;
             }
             if ((("OFF" != strDat) && ("Off" != strDat)) && ("关" != strDat))
             {
@@ -1241,20 +1239,18 @@ namespace CPS_NoneDisplay.Data
                 // 08.
                 int index = strDat.Length - 2;
                 strDat = strDat.Remove(index, 1);
-                ushort num7 = ushort.Parse(strDat);
-                byte num8 = (byte)(num7 % 10);
-                ushort num10 = (ushort)(num7 % 100);
-                byte num9 = (byte)(num10 / 10);
-                ushort num11 = (ushort)(num7 % 1000);
-                byte num6 = (byte)(num11 / 100);
-                byte num3 = (byte)(num7 / 1000);
-                num[0] = (byte)((num9 << 4) | num8);
-                num[1] = (byte)((num3 << 4) | num6);
-                return num;
+                ushort number = ushort.Parse(strDat);
+                byte ones = (byte)(number % 10);
+                byte tens = (byte)((number % 100) / 10);
+                byte hundreds = (byte)((number % 1000) / 100);
+                byte thousands = (byte)(number / 1000);
+                code[0] = (byte)((tens << 4) | ones);
+                code[1] = (byte)((thousands << 4) | hundreds);
+                return code;
             }
-            num[0] = 0xff;
-            num[1] = 0xff;
-            return num;
+            code[0] = 0xff;
+            code[1] = 0xff;
+            return code;
         }
 
         /// <summary>
