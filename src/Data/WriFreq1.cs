@@ -50,7 +50,7 @@ namespace CPS_NoneDisplay.Data
         public bool flagTransmitting = false;
         private bool flagRetry = false;
         private int timesForRetry = 5;
-        private int FreqBand = 0;
+        private int freqBandMismatch = 0;
         private int jmp = 0;
         public int totel1 = 100;
         public int totel2 = 0x60;
@@ -390,10 +390,10 @@ namespace CPS_NoneDisplay.Data
                                 else
                                 {
                                     this.setRadioInfo2(this.bufForReceiveData, this.appData);
-                                    // setRadioInfo2 sets FreqBand when the radio's band byte
-                                    // differs from the band being written. The write is then
+                                    // setRadioInfo2 sets freqBandMismatch when the radio's band
+                                    // byte differs from the band being written. The write is then
                                     // refused before any key is sent.
-                                    if (this.FreqBand == 1)
+                                    if (this.freqBandMismatch == 1)
                                     {
                                         return RESULT_STATE.ILLEAGE_FREDBAND;
                                     }
@@ -481,7 +481,7 @@ namespace CPS_NoneDisplay.Data
                                 else
                                 {
                                     this.setRadioInfo2(this.bufForReceiveData, this.appData);
-                                    if (this.FreqBand == 1)
+                                    if (this.freqBandMismatch == 1)
                                     {
                                         return RESULT_STATE.ILLEAGE_FREDBAND;
                                     }
@@ -1295,7 +1295,7 @@ namespace CPS_NoneDisplay.Data
         {
             if (buffer[10 + this.handshake_cmd_len] != ((byte)data.FrequencyBand))
             {
-                this.FreqBand = 1;
+                this.freqBandMismatch = 1;
             }
         }
 
